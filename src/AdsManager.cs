@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class AdsManager : MonoBehaviour {
+
+	static AdsManager instance;
+
+	public static AdsManager Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = FindObjectOfType<AdsManager>();
+			}
+			return instance;
+		}
+	}
+
+	public void showBanner()
+	{
+		Advertisement.Banner.Show("banner");
+	}
+
+	// An interstitial video, only when the service has one ready.
+	public void ShowInterstitail()
+	{
+		if (Advertisement.IsReady())
+		{
+			Advertisement.Show("video");
+		}
+	}
+
+	public void PauseComplete()
+	{
+		ShowInterstitail();
+	}
+
+	public void Fail()
+	{
+		ShowInterstitail();
+	}
+
+	public void Exit()
+	{
+		ShowInterstitail();
+	}
+}
