@@ -199,7 +199,7 @@ public class GamePlayDesign : MonoBehaviour {
 	{
 		switch (result) {
 		case ShowResult.Finished:
-		
+			isRewardShown=true;
 			reward ();
 			break;
 	
@@ -279,6 +279,10 @@ public class GamePlayDesign : MonoBehaviour {
 		// zero-based level, so level 1 saves to "star0".
 		if(PlayerPrefs.GetInt("star"+(MainMenu.CurrentLevel-1))<=BodyTrigger.Star){
             PlayerPrefs.SetInt("star"+(MainMenu.CurrentLevel-1),BodyTrigger.Star);
+		}
+		// Unlocks the next level, whose zero-based index is CurrentLevel, up to the last level.
+		if(MainMenu.CurrentLevel<LevelsToEnable.transform.childCount && PlayerPrefs.GetInt("levels")<MainMenu.CurrentLevel){
+			PlayerPrefs.SetInt("levels",MainMenu.CurrentLevel);
 		}
 		Invoke("Complete",2);
 		print(string.Empty);

@@ -99,6 +99,7 @@ public class MainMenu : MonoBehaviour {
 		// Gravity on. Only one of the two is interactable at a time.
 		Handle.interactable = PlayerPrefs.GetString("control") == "true" ? true : false;
 		Gravity.interactable = PlayerPrefs.GetString("control") == "true" ? false : true;
+		isControl = Handle.interactable;
 
 		// isAcceleormeter always matches Handle.interactable; the control toggle keeps the same
 		// rule.
@@ -298,8 +299,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		else if (ButtonName == "control")
 		{
-			// isControl starts false on each load and is not read back from prefs, so the first
-			// press after Start may leave the controls the way they already were.
+			// isControl is restored from prefs in Start, so each press switches the controls.
 			isControl = !isControl;
 			Handle.interactable = isControl;
 			Gravity.interactable = !isControl;
@@ -431,7 +431,7 @@ public class MainMenu : MonoBehaviour {
 		else if (ButtonName == "quit")
 		{
 			NewGamePanel.SetActive(false);
-			QuitPanel.SetActive(false);
+			QuitPanel.SetActive(true);
 			removeLives.SetActive(false);
 		}
 
@@ -586,9 +586,9 @@ public class MainMenu : MonoBehaviour {
 		// Runs for as long as this component is alive and changes the hint about every 3 seconds.
 		while (true)
 		{
-			// The first pick leaves out the last hint, but the pick after the wait can choose any
-			// of them. An empty temp array would fail on indexing.
-			var i = UnityEngine.Random.Range(0, temp.Length - 1);
+			// Any hint can be picked, the last one included. An empty temp array would fail on
+			// indexing.
+			var i = UnityEngine.Random.Range(0, temp.Length);
 			hintsText.text = temp[i];
 			yield return new WaitForSeconds(3f);
 			i = UnityEngine.Random.Range(0, temp.Length);
