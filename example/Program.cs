@@ -90,7 +90,7 @@ public static class Program
 		string message = what == "touch" ? "OnTriggerEnter" : what == "leave" ? "OnTriggerExit" : "OnCollisionEnter";
 		object contact = what == "hit" ? new Collision { gameObject = thing } : collider;
 		foreach (Transform part in bike.transform)
-			if (thing != null && (what != "hit" || part.name.EndsWith("wheel")))
+			if (thing != null && (what != "hit" || part.gameObject.name.EndsWith("wheel")))
 				part.gameObject.SendMessage(message, contact);
 		if (thing != null && what != "hit")
 			thing.SendMessage(message, bike.GetComponent<Collider>());

@@ -125,7 +125,7 @@ public static class Scenes
 		game.FSignal.AddComponent<Renderer>().material = new Material { name = "red" };
 		game.SignalLightGreen = new Material { name = "green" };
 		game.LevelFailPanel = Make("LevelFailPanel", active: false);
-		game.ContAndrewardVideoButton = new[] { Make("continue", game.LevelFailPanel), Make("watchvideo", game.LevelFailPanel) };
+		game.ContAndrewardVideoButton = new[] { Make("continue", game.LevelFailPanel), Make("watchvideo", game.LevelFailPanel, false) };
 		foreach (string child in new[] { "home", "restart", "link1", "link2" })
 			Make(child, game.LevelFailPanel);
 		Make("no reward", game.LevelFailPanel, false);
