@@ -50,8 +50,14 @@ public static class Program
 			Input.acceleration = new Vector3(Number(name), 0, 0);
 		else if (what == "touch" || what == "leave" || what == "hit")
 			Meet(what, name);
+		else if (what == "show" && words.Length > 1)
+		{
+			GameObject found = Find(name);
+			if (found != null)
+				Show(found.transform, "");
+		}
 		else if (what == "show")
-			foreach (Transform root in words.Length > 1 ? new[] { GameObject.Find(name).transform } : Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
+			foreach (Transform root in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
 				Show(root, "");
 		else if (what == "prefs")
 			foreach (var pref in PlayerPrefs.saved)
@@ -60,6 +66,14 @@ public static class Program
 			Advertisement.ready = name == "on";
 		else
 			Console.WriteLine("unknown command: " + line);
+	}
+
+	static GameObject Find(string name)
+	{
+		GameObject found = GameObject.Find(name);
+		if (found == null)
+			Console.WriteLine("no " + name + " here");
+		return found;
 	}
 
 	static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
@@ -80,12 +94,9 @@ public static class Program
 	// The bike meets an object: its wheels and body in turn, then the object's own scripts.
 	static void Meet(string what, string name)
 	{
-		GameObject bike = GameObject.FindGameObjectWithTag("OurPlayer"), thing = GameObject.Find(name);
+		GameObject bike = GameObject.FindGameObjectWithTag("OurPlayer"), thing = Find(name);
 		if (thing == null)
-		{
-			Console.WriteLine("no " + name + " here");
 			return;
-		}
 		Collider collider = thing.GetComponent<Collider>() ?? thing.AddComponent<Collider>();
 		string message = what == "touch" ? "OnTriggerEnter" : what == "leave" ? "OnTriggerExit" : "OnCollisionEnter";
 		object contact = what == "hit" ? new Collision { gameObject = thing } : collider;
