@@ -48,8 +48,6 @@ public static class Scenes
 		menu.ad1 = Make("ad1", menu.NewGamePanel);
 		Make("reward failed", menu.NewGamePanel, false);
 		menu.NewEnviroPanel = Make("NewEnviroPanel", active: false);
-		Make("floor 0", menu.NewEnviroPanel);
-		Make("floor 1", menu.NewEnviroPanel);
 		menu.LevelSelctionPanel = Make("LevelSelctionPanel", active: false);
 		menu.LevelStarSprite = Sprites("star off", "star on");
 		menu.LevelChildSelctionPanel = new GameObject[2];
@@ -88,7 +86,6 @@ public static class Scenes
 		menu.Handle = Make<Button>("Handle", menu.ControlObj);
 		menu.Gravity = Make<Button>("Gravity", menu.ControlObj);
 		menu.QuitPanel = Make("QuitPanel", active: false);
-		Make("quitYes", menu.QuitPanel);
 		menu.LoadingPanel = Make("LoadingPanel", active: false);
 	}
 
@@ -118,8 +115,6 @@ public static class Scenes
 		game.HUD = Make("HUD");
 		game.lives = new[] { Make<Text>("lives", game.HUD), Make<Text>("lives x", game.HUD) };
 		game.GameTimerText = Make<Text>("time", Make("clock", game.HUD, false));
-		foreach (string button in new[] { "AccButton", "BrakeingButton", "LeftButton", "RightButton", "JumpButton", "NosButton", "LevelPause" })
-			Make(button, game.HUD);
 		game.TimerText = Make<Text>("countdown");
 		game.FSignal = Make("signal");
 		game.FSignal.AddComponent<Renderer>().material = new Material { name = "red" };
