@@ -449,9 +449,6 @@ public class MainMenu : MonoBehaviour {
 			ShowOptions options = new ShowOptions();
 			options.resultCallback = HandleShowResult;
 			Advertisement.Show(Zone, options);
-			// Coins are granted after one second on a timer, without waiting for HandleShowResult,
-			// so the reward does not depend on how the ad ended.
-			Invoke("rewardCoins", 1f);
 		}
 		else if (ButtonName == "rateUs")
 		{
@@ -468,6 +465,11 @@ public class MainMenu : MonoBehaviour {
 	}
 	private void HandleShowResult(ShowResult result)
 	{
+		// Coins are granted one second after a finished video; a skipped or failed one gives none.
+		if (result == ShowResult.Finished)
+		{
+			Invoke("rewardCoins", 1f);
+		}
 	}
 	public void rewardCoins()
 	{

@@ -86,7 +86,7 @@ public class Wheels : MonoBehaviour {
 			isFanOn2 = true;
 			print("sadncjka");
 		}
-		if (obj.gameObject.tag == "star1" || obj.gameObject.tag == "star2" || obj.gameObject.tag == "star3")
+		if ((obj.gameObject.tag == "star1" || obj.gameObject.tag == "star2" || obj.gameObject.tag == "star3") && obj.gameObject.activeSelf)
 		{
 			GameObject.Find("AudioSources").transform.GetChild(0).GetComponent<AudioSource>().Play();
 			GameObject g = GameObject.Find("CoinSmoke");
@@ -108,8 +108,9 @@ public class Wheels : MonoBehaviour {
 				print(GamePlayDesign.isStar[2]);
 			}
 
-			// Star pickups are destroyed once collected, so each one counts toward
-			// BodyTrigger.Star only once.
+			// Star pickups are hidden at once and destroyed once collected, so each one counts
+			// toward BodyTrigger.Star only once, even when both wheels enter it in one frame.
+			obj.gameObject.SetActive(false);
 			Destroy(obj.gameObject);
 			BodyTrigger.Star++;
 

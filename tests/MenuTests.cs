@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -175,6 +176,9 @@ public class MenuTests : Play
 		Load(0);
 		Assert.True(Shown("reward"));
 		Assert.Contains("ad: rewardedVideo", Run("click MainMenuButtons reward", "wait 1.1"));
+		Assert.Equal("150", Text("coins"));
+		Advertisement.result = ShowResult.Skipped;
+		Run("click MainMenuButtons reward", "wait 1.1");
 		Assert.Equal("150", Text("coins"));
 		Run("ads off", "wait 0.02");
 		Assert.False(Shown("reward"));

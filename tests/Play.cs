@@ -16,6 +16,7 @@ public abstract class Play
 	{
 		PlayerPrefs.saved.Clear();
 		Advertisement.ready = true;
+		Advertisement.result = ShowResult.Finished;
 		Time.timeScale = 1;
 		Input.acceleration = new Vector3();
 		GamePlayDesign.isLevelComplete = false;

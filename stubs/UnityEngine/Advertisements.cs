@@ -15,12 +15,15 @@ namespace UnityEngine.Advertisements
 		// Whether an ad is ready, set by the host or a test.
 		public static bool ready = true;
 
+		// How a shown ad ends, set by a test.
+		public static ShowResult result = ShowResult.Finished;
+
 		public static bool IsReady() => ready;
 
 		public static void Show(string placementId, ShowOptions showOptions = null)
 		{
 			Console.WriteLine("ad: " + placementId);
-			showOptions?.resultCallback?.Invoke(ShowResult.Finished);
+			showOptions?.resultCallback?.Invoke(result);
 		}
 
 		public static class Banner
