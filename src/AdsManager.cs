@@ -23,7 +23,7 @@ public class AdsManager : MonoBehaviour {
 	}
 
 	// An interstitial video, only when the service has one ready.
-	public void ShowInterstitail()
+	public void ShowInterstitial()
 	{
 		if (Advertisement.IsReady())
 		{
@@ -33,16 +33,16 @@ public class AdsManager : MonoBehaviour {
 
 	public void PauseComplete()
 	{
-		ShowInterstitail();
+		ShowInterstitial();
 	}
 
 	public void Fail()
 	{
-		ShowInterstitail();
+		ShowInterstitial();
 	}
 
 	public void Exit()
 	{
-		ShowInterstitail();
+		ShowInterstitial();
 	}
 }

@@ -140,12 +140,12 @@ public class GamePlayDesign : MonoBehaviour {
 
 	public GameObject[] ContAndrewardVideoButton;
 
-	public void GameButtonDesign(string BtnNme){
-		if(BtnNme == "home"){			
-			AdsManager.Instance.ShowInterstitail();
+	public void GameButtonDesign(string ButtonName){
+		if(ButtonName == "home"){			
+			AdsManager.Instance.ShowInterstitial();
 			Application.LoadLevel(Application.loadedLevel-1);
 		}
-		else if(BtnNme == "restart"){
+		else if(ButtonName == "restart"){
 			// Lives are reset by bike: bike 0 gets 2, bike 1 gets 4, any other bike gets 8.
 			MainMenu.Currentlives =MainMenu.CurrentBike==0? 2: MainMenu.CurrentBike==1? 4: 8;
 			BodyTrigger.Star=0;
@@ -156,7 +156,7 @@ public class GamePlayDesign : MonoBehaviour {
 			Time.timeScale = 1;
 			Application.LoadLevel(Application.loadedLevel);
 		}
-		else if(BtnNme == "nextr"){
+		else if(ButtonName == "nextr"){
 			isLevelComplete=true;
 			isCheckPointCollected=false;
 			isStar[0]=false;
@@ -165,7 +165,7 @@ public class GamePlayDesign : MonoBehaviour {
 			Application.LoadLevel(0);
 
 
-		}else if(BtnNme == "continue"){
+		}else if(ButtonName == "continue"){
 			// Stars are kept only for a checkpoint restart. A full restart clears them before one
 			// life is spent.
 			if(!isCheckPointCollected){
@@ -176,17 +176,17 @@ public class GamePlayDesign : MonoBehaviour {
 			}
 		    MainMenu.Currentlives--;
 			Application.LoadLevel(Application.loadedLevel);
-		}else if(BtnNme=="watchvideo"){
+		}else if(ButtonName=="watchvideo"){
 
 			Advertisement.Show (Zone,new ShowOptions{ resultCallback = HandleShowResult });
 
 
-		}else if(BtnNme=="close"){
+		}else if(ButtonName=="close"){
 			LevelFailPanel.transform.GetChild(7).gameObject.SetActive(false);
 		
-		}else if(BtnNme=="link1"){
+		}else if(ButtonName=="link1"){
 			Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.jeep.jungle.sim.hunting");
-		}else if(BtnNme=="link2"){
+		}else if(ButtonName=="link2"){
 			Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.modern.fury.gun.shooting");
 		}
 

@@ -101,15 +101,15 @@ public class MainMenu : MonoBehaviour {
 		Gravity.interactable = PlayerPrefs.GetString("control") == "true" ? false : true;
 		isControl = Handle.interactable;
 
-		// isAcceleormeter always matches Handle.interactable; the control toggle keeps the same
+		// isAccelerometer always matches Handle.interactable; the control toggle keeps the same
 		// rule.
 		if (!Handle.interactable)
 		{
-			isAcceleormeter = false;
+			isAccelerometer = false;
 		}
 		else
 		{
-			isAcceleormeter = true;
+			isAccelerometer = true;
 		}
 		// A saved music value of 0 means sound on, so a missing key starts with audio playing.
 		if (PlayerPrefs.GetInt("music") == 0)
@@ -216,7 +216,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			BackPressOPerations();
+			BackPressOperations();
 		}
 		// Turns the bike display by 0.35 degrees each frame, so the speed depends on frame rate.
 		Bikecylinder.transform.eulerAngles += new Vector3(0, 0.35f, 0);
@@ -295,7 +295,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		else if (ButtonName == "back")
 		{
-			BackPressOPerations();
+			BackPressOperations();
 		}
 		else if (ButtonName == "control")
 		{
@@ -306,11 +306,11 @@ public class MainMenu : MonoBehaviour {
 			PlayerPrefs.SetString("control", isControl ? "true" : "false");
 			if (!Handle.interactable)
 			{
-				isAcceleormeter = false;
+				isAccelerometer = false;
 			}
 			else
 			{
-				isAcceleormeter = true;
+				isAccelerometer = true;
 			}
 		}
 		else if (ButtonName == "adclose")
@@ -402,7 +402,7 @@ public class MainMenu : MonoBehaviour {
 		}
 		else if (ButtonName == "sound")
 		{
-			BackPressOPerations();
+			BackPressOperations();
 		}
 		else if (ButtonName == "purchase")
 		{
@@ -517,10 +517,10 @@ public class MainMenu : MonoBehaviour {
 		LoadingPanel.SetActive(true);
 		Currentlives = PlayerPrefs.GetInt("bikes", 0) == 0 ? 2 : PlayerPrefs.GetInt("bikes", 0) == 1 ? 4 : 8;
 		Currentlives += ReusableLives;
-		AdsManager.Instance.ShowInterstitail();
+		AdsManager.Instance.ShowInterstitial();
 	}
 
-	void BackPressOPerations()
+	void BackPressOperations()
 	{
 		// Only the first active panel in this order is handled, so the order decides where back
 		// goes when several panels are open.
@@ -601,5 +601,5 @@ public class MainMenu : MonoBehaviour {
 	int bikeIndex = 0;
 	public GameObject[] Bikes;
 
-	public static bool isAcceleormeter;
+	public static bool isAccelerometer;
 }

@@ -30,7 +30,7 @@ public class Motorcycle_Controller : MonoBehaviour {
 		}
 		// Right leans forward and left back, 90 degrees a second; in gravity mode the device's tilt
 		// leans instead.
-		float lean = MainMenu.isAcceleormeter ? Input.acceleration.x : (isRightBtn ? 1 : 0) - (isLeftBtn ? 1 : 0);
+		float lean = MainMenu.isAccelerometer ? Input.acceleration.x : (isRightBtn ? 1 : 0) - (isLeftBtn ? 1 : 0);
 		body.angularVelocity = new Vector3(0, 0, -lean * 90);
 		if (isJump)
 		{

@@ -33,7 +33,7 @@ public class MenuTests : Play
 		Assert.True(Menu.StoreUpgradePanel.transform.GetChild(0).GetChild(2).gameObject.activeSelf);
 		Assert.True(Menu.Handle.interactable);
 		Assert.False(Menu.Gravity.interactable);
-		Assert.True(MainMenu.isAcceleormeter);
+		Assert.True(MainMenu.isAccelerometer);
 		Assert.True(AudioListener.pause);
 		Assert.Equal("music off", Menu.musicButton.image.sprite.name);
 		// Saved stars light cumulatively, on both pages; locked levels hide theirs.
@@ -112,10 +112,10 @@ public class MenuTests : Play
 		Assert.Equal("false", PlayerPrefs.GetString("control"));
 		Assert.False(Menu.Handle.interactable);
 		Assert.True(Menu.Gravity.interactable);
-		Assert.False(MainMenu.isAcceleormeter);
+		Assert.False(MainMenu.isAccelerometer);
 		Run("click MainMenuButtons control");
 		Assert.Equal("true", PlayerPrefs.GetString("control"));
-		Assert.True(MainMenu.isAcceleormeter);
+		Assert.True(MainMenu.isAccelerometer);
 	}
 
 	[Fact]
