@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using System.Collections.Generic;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
@@ -73,7 +72,7 @@ public class MainMenu : MonoBehaviour {
 
 		AdsManager.Instance.showBanner();
 		ReusableLives = PlayerPrefs.GetInt("lives", 0);
-		LivesText.text = (ReusableLives) + " Lives";
+		LivesText.text = ReusableLives + " Lives";
 		GamePlayDesign.isStar[0] = false;
 		GamePlayDesign.isStar[1] = false;
 		GamePlayDesign.isStar[2] = false;
@@ -97,8 +96,8 @@ public class MainMenu : MonoBehaviour {
 
 		// Any saved value other than "true", including a missing key, leaves Handle off and
 		// Gravity on. Only one of the two is interactable at a time.
-		Handle.interactable = PlayerPrefs.GetString("control") == "true" ? true : false;
-		Gravity.interactable = PlayerPrefs.GetString("control") == "true" ? false : true;
+		Handle.interactable = PlayerPrefs.GetString("control") == "true";
+		Gravity.interactable = PlayerPrefs.GetString("control") != "true";
 		isControl = Handle.interactable;
 
 		// isAccelerometer always matches Handle.interactable; the control toggle keeps the same
@@ -474,7 +473,7 @@ public class MainMenu : MonoBehaviour {
 	public void rewardCoins()
 	{
 		// Adds 100 coins to the saved total and sets the flag that Start clears again.
-		PlayerPrefs.SetInt("coins", (PlayerPrefs.GetInt("coins") + 100));
+		PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + 100);
 		coinsText.text = PlayerPrefs.GetInt("coins").ToString();
 		isrewardCoins = true;
 
@@ -491,7 +490,7 @@ public class MainMenu : MonoBehaviour {
     {
 		// The label and ReusableLives are both read back from the "lives" pref, so the label shows
 		// whatever the pref holds.
-		LivesText.text = (PlayerPrefs.GetInt("lives")) + " Lives";
+		LivesText.text = PlayerPrefs.GetInt("lives") + " Lives";
 		ReusableLives = PlayerPrefs.GetInt("lives", 0);
 	}
 
@@ -590,11 +589,9 @@ public class MainMenu : MonoBehaviour {
 		{
 			// Any hint can be picked, the last one included. An empty temp array would fail on
 			// indexing.
-			var i = UnityEngine.Random.Range(0, temp.Length);
-			hintsText.text = temp[i];
+			hintsText.text = temp[UnityEngine.Random.Range(0, temp.Length)];
 			yield return new WaitForSeconds(3f);
-			i = UnityEngine.Random.Range(0, temp.Length);
-			hintsText.text = temp[i];
+			hintsText.text = temp[UnityEngine.Random.Range(0, temp.Length)];
 		}
 	}
 
