@@ -24,31 +24,22 @@ public class Wheels : MonoBehaviour {
 	{
 		if (isFanOn)
 		{
-			float a = 0f;
+			float forwardPush = 0f;
 			if (transform.parent.GetComponent<Motorcycle_Controller>().accelerate)
 			{
-				a = 0.1f;
+				forwardPush = 0.1f;
 			}
 			else
 			{
-				a = 0f;
+				forwardPush = 0f;
 			}
 			
 
 			// An upward impulse of 1 per step, with a 0.1 forward push only while accelerating.
-			transform.parent.GetComponent<Motorcycle_Controller>().body.AddForce(new Vector3(a, 1, 0), ForceMode.Impulse);
+			transform.parent.GetComponent<Motorcycle_Controller>().body.AddForce(new Vector3(forwardPush, 1, 0), ForceMode.Impulse);
 		}
 		if (isFanOn2)
 		{
-			float b = 0f;
-			if (transform.parent.GetComponent<Motorcycle_Controller>().accelerate)
-			{
-				b = 0.1f;
-			}
-			else
-			{
-				b = 0f;
-			}
 			// A constant backward impulse of 10 per step, whether accelerating or not.
 			transform.parent.GetComponent<Motorcycle_Controller>().body.AddForce(new Vector3(-10,0,0), ForceMode.Impulse);
 		}
@@ -89,9 +80,9 @@ public class Wheels : MonoBehaviour {
 		if ((obj.gameObject.tag == "star1" || obj.gameObject.tag == "star2" || obj.gameObject.tag == "star3") && obj.gameObject.activeSelf)
 		{
 			GameObject.Find("AudioSources").transform.GetChild(0).GetComponent<AudioSource>().Play();
-			GameObject g = GameObject.Find("CoinSmoke");
-			g.transform.position = obj.transform.position;
-			g.GetComponent<ParticleSystem>().Play();
+			GameObject coinSmoke = GameObject.Find("CoinSmoke");
+			coinSmoke.transform.position = obj.transform.position;
+			coinSmoke.GetComponent<ParticleSystem>().Play();
 			if (obj.gameObject.tag == "star1")
 			{
 				GamePlayDesign.isStar[0] = true;
